@@ -178,5 +178,19 @@ public class EpisodeSelector : MonoBehaviour
 	
 	public void SetTitle(int ep , string title )
 	{
+		epTitle.text = title;
+	}
+
+	/// <summary>
+	/// An opened episode opens its stages; a locked one asks the server to buy it.
+	/// </summary>
+	void OnClick()
+	{
+		if (isLocked) {
+			Net_ST.I.BuyEpisode(episode, new EpisodeBuy(episode));
+		} else {
+			Singleton<GameManager>.Instance.ShowEpisodeSelectUI(false);
+			Singleton<GameManager>.Instance.stageUI.init(episode + 1);
+		}
 	}
 }

@@ -1,0 +1,15 @@
+/// <summary>
+/// Singleton&lt;T&gt;.Instance is the one T, made on first use.
+/// </summary>
+public class Singleton<T> where T : class, new () {
+	static T instance;
+
+	public static T Instance {
+		get {
+			if (instance == null) {
+				instance = new T ();
+			}
+			return instance;
+		}
+	}
+}
