@@ -47,6 +47,7 @@ public static class Scene {
 		Child (null, "PopupParent").tag = "PopupParent";
 		UISprite badge = Add<UISprite> (null, "DailyNew");
 		badge.gameObject.AddComponent<DailyNew> ().label = Add<UILabel> (badge.transform, "Label");
+		badge.GetComponent<DailyNew> ().label.text = "NEW";
 
 		EpisodeSelectUI episodeUI = Add<EpisodeSelectUI> (null, "EpisodeSelect");
 		episodeUI.episodeSelectors = new EpisodeSelector[12];
