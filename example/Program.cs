@@ -88,15 +88,15 @@ public static class Scene {
 		string[] names = { "Easy", "Normal", "Hard", "Hell" };
 		popup.buttonGrid = new GameObject[4];
 		for (int i = 0; i < 4; i++) {
-			GameObject button = Add<UIButton> (popup.transform, names [i]).gameObject;
-			button.GetComponent<UIButton> ().onClick.Add (new EventDelegate (() => popup.OnQuestButtonClick (button)));
+			UIButton button = Add<UIButton> (popup.transform, names [i]);
+			button.onClick.Add (new EventDelegate (() => popup.OnQuestButtonClick (button.gameObject)));
 			Transform face = i == 0 ? button.transform : Child (button.transform, "Unlocked").transform;
 			Add<UILabel> (face, "Label");
 			Add<UILabel> (Child (face, "star").transform, "text");
 			if (i > 0) {
 				Child (button.transform, "Locked");
 			}
-			popup.buttonGrid [i] = button;
+			popup.buttonGrid [i] = button.gameObject;
 		}
 
 		GameManager.Instance.episodeUI = episodeUI;

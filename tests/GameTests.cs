@@ -70,7 +70,8 @@ public class GameTests {
 	[Fact]
 	public void SaveTxtKeepsThePlayersData () {
 		File.Delete ("save.txt");
-		Assert.Equal (new[] { true, false }, new[] { new DataManager ().episodeData.data [0].opened, new DataManager ().episodeData.data [1].opened });
+		EpisodeInfo[] fresh = new DataManager ().episodeData.data;
+		Assert.True (fresh [0].opened && !fresh [1].opened);
 		Player (3, 30, 4);
 		Episodes [4].opened = true;
 		Singleton<DailyQuestManager>.Instance.StartDailyQuest (DIFFICULTY.HARD);
