@@ -10,7 +10,6 @@ using UnityEngine;
 public class DataManager : Singleton<DataManager> {
 	public EpisodeData episodeData = new EpisodeData ();
 	public DailyQuestData dailyData = new DailyQuestData ();
-	public StageDataList stageDataList = new StageDataList ();
 
 	static string SavePath {
 		get { return Path.Combine (Application.persistentDataPath, "save.txt"); }
@@ -74,7 +73,4 @@ public class DailyQuestData {
 		minute = left.Minutes;
 		second = left.Seconds;
 	}
-}
-
-public class StageDataList {
 }

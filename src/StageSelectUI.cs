@@ -34,8 +34,6 @@ public class StageSelectUI : MonoBehaviour
     {
         gameObject.SetActive(true);
         bool done = false;
-        
-        StageDataList info = DataManager.Instance.stageDataList;
 
         int mazeID = 1;
         for (int i = 0; i < 5; ++i)
@@ -51,7 +49,7 @@ public class StageSelectUI : MonoBehaviour
                 if (star <= 0 && done == false)
                 {
                     done = true;
-                    spring.transform.localPosition = new Vector3((float)i * -960, -20f, 0);
+                    spring.transform.localPosition = new Vector3(i * -960, -20f, 0);
                     spring.enabled = true;
                     center.enabled = true;
                     StartCoroutine(CenterObject(gridTransform));
