@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 internal class EpisodeBuy : MonoBehaviour_Event {
 	private int episode;
-	public EpisodeBuy(int ep) : base(){ this.episode = ep; }
+	public EpisodeBuy(int ep) { this.episode = ep; }
 
 	public void Event(MSG_TYPE _msg_type, MSG_paser _msg) {
 		if(_msg_type == MSG_TYPE.INVEN_ADD){
@@ -57,7 +57,7 @@ public class EpisodeSelector : MonoBehaviour
 	{
 		// ep counts from 1 and the data array from 0, so episode 3 reads data[2].
 		episode = ep - 1;
-		int max = CountCleared (episode);
+		int cleared = CountCleared (episode);
 		// 팜프리미엄일경우 에피소드번호 +10
 		if(ep > 10) {
 			episodeNumber.text = "Premium " + (ep - 10).ToString("D2");
@@ -74,7 +74,7 @@ public class EpisodeSelector : MonoBehaviour
 			
 			// A fully cleared episode, all 80 stages, gets a more opaque background (0.9 instead
 			// of 0.6).
-			if(max == MAX_ONE_EPISODE_STAR){
+			if(cleared == MAX_ONE_EPISODE_STAR){
 				Lock(false);
 				Color col = GetColor("e68c17");
 				col.a = 0.9f;
@@ -138,8 +138,7 @@ public class EpisodeSelector : MonoBehaviour
 	private Color GetColor(string hex)
 	{
 		float r , g , b;
-		string dat = string.Empty;
-		dat = hex.Substring(0,2);
+		string dat = hex.Substring(0,2);
 		r = int.Parse(dat , System.Globalization.NumberStyles.HexNumber)/255f;
 		dat = hex.Substring(2,2);
 		g = int.Parse(dat , System.Globalization.NumberStyles.HexNumber)/255f;
