@@ -26,20 +26,20 @@ public class DailyNew : MonoBehaviour {
 			return;
 		}
 
-		int stage = 1;
+		int unlocked = 1;
 		
-		// Each of these cleared episodes unlocks one more difficulty, so stage runs from 1 (easy
+		// Each of these cleared episodes unlocks one more difficulty, so unlocked runs from 1 (easy
 		// only) to 4.
 		if (epData.data [2].Cleared()) {
-			stage += 1;
+			unlocked += 1;
 		}
 		if (epData.data [7].Cleared()) {
-			stage += 1;
+			unlocked += 1;
 		}
 		if (epData.data [9].Cleared()) {
-			stage += 1;
+			unlocked += 1;
 		}
-		for (int i = 0; i < stage; i ++) {
+		for (int i = 0; i < unlocked; i ++) {
 			if (data.CanQuestPlay (i)) {
 				gameObject.GetComponent<UISprite> ().enabled = true;
 				label.enabled = true;
