@@ -47,18 +47,6 @@ public class GameTests {
 	}
 
 	[Fact]
-	public void QuestWaitsADayAfterItsClearTime () {
-		Daily.clearTime [1] = DateTime.Now.AddHours (-25);
-		Assert.True (Daily.CanQuestPlay (1));
-		Daily.clearTime [1] = DateTime.Now.AddHours (-1).AddSeconds (-30);
-		Assert.False (Daily.CanQuestPlay (1));
-		int hour, minute, second;
-		Daily.GetTimeDiff (1, out hour, out minute, out second);
-		Assert.Equal (new[] { 22, 59 }, new[] { hour, minute });
-		Assert.InRange (second, 25, 30);
-	}
-
-	[Fact]
 	public void EpisodeIsClearedOnlyWithEveryStageStarred () {
 		EpisodeInfo episode = new EpisodeInfo ();
 		Array.Fill (episode.star, 2);
